@@ -1,0 +1,6 @@
+namespace IxvoLio.Abp.Message.Dtos;
+
+public class CreateOrUpdateMessageChannelDto
+{
+    public string Name { get; set; }
+}

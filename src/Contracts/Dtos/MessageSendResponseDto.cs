@@ -1,0 +1,6 @@
+namespace IxvoLio.Abp.Message.Dtos;
+
+public class MessageSendResponseDto
+{
+    public Guid MessageId { get; set; }
+}

@@ -1,0 +1,3 @@
+namespace IxvoLio.Abp.Message.Dtos;
+
+public class MessageTemplateListDto;

@@ -1,0 +1,6 @@
+namespace IxvoLio.Abp.Message;
+
+public class MessageReceiver
+{
+    public Guid UserId { get; set; }
+}
