@@ -15,7 +15,7 @@ while (Console.ReadLine() is { } line)
 {
     try
     {
-        var parts = line.Split(' ', 3);
+        var parts = line.Trim().Split(' ', 3);
         var type = typeof(MessageApplicationModule).Assembly.GetType($"IxvoLio.Abp.Message.{parts[0]}", true);
         var method = type.GetMethod(parts[1]) ?? throw new MissingMethodException(parts[0], parts[1]);
         var json = JsonDocument.Parse(parts.Length > 2 ? parts[2] : "[]").RootElement;
